@@ -26,6 +26,21 @@ namespace BriraTor {
 			DisposeFinally();
 		}
 
+		private void DisposeFinally() {
+			unsafe {
+				if (m_Native != null) {
+					Release();
+				}
+			}
+		}
+
+		unsafe private void Release() {
+			lock (thisLock) {
+				Native.TalretecArrayRelease(this.m_Native);
+				this.m_Native = null;
+			}
+		}
+
 		#endregion
 
 		unsafe public int GetInt(int index) {

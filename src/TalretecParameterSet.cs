@@ -35,6 +35,13 @@ namespace BriraTor {
 			}
 		}
 
+		unsafe private void Release() {
+			lock (thisLock) {
+				Native.TalretecRelease(this.m_Native);
+				this.m_Native = null;
+			}
+		}
+
 		/// <summary>
 		/// A null lease keeps a remoted instance alive until its AppDomain unloads.
 		/// </summary>

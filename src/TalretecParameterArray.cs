@@ -104,9 +104,7 @@ namespace BriraTor {
 				return false;
 			}
 
-			bool ret = (Native.TalretecArrayClone(this.m_Native, newNat) == 1);
-
-			return ret;
+			return Native.TalretecArrayClone(this.m_Native, newNat) == 1;
 		}
 
 		unsafe public CTalretecParameterArray* GetNative() {

@@ -121,9 +121,7 @@ namespace BriraTor {
 				return false;
 			}
 
-			bool ret = (Native.TalretecClone(this.GetNative(), newNat) == 1);
-
-			return ret;
+			return Native.TalretecClone(this.GetNative(), newNat) == 1;
 		}
 
 		unsafe public CTalretecParameterSet* GetNative() {
